@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class throwball : MonoBehaviour {
+	public GameObject ball;
+	public static bool EnableNextBall ;
+	// Use this for initialization
+	void Start () {
+		EnableNextBall = false ;
+	}
+	// function for throwing ball
+	
+	public void Ball()
+	{
+		// Releases the object held in abc of the sibling assetEnable, then sets EnableNextBall for
+		// other scripts to read.
+		GetComponent<assetEnable> ().abc.GetComponent<BallScript> ().Release ();
+		EnableNextBall = true ;
+	}
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
