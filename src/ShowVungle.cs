@@ -42,6 +42,6 @@ public class ShowVungle : MonoBehaviour {
 
 	void ShowUnityRewardedAd()
 	{
-		GameObject.Find("WatchVideoHandler").SendMessage("ShowRewardedAd");
+		GameObject.Find("WatchVideoHandler").SendMessage("ShowUnityRewardedAd");
 	}
 }

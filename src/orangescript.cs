@@ -54,13 +54,14 @@ public class orangescript : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// An Enemy hit leaves the ball alone; a Player hit removes it at once, anything else after 0.3
-	/// seconds.
+	/// An Enemy hit leaves the ball alone and counts one kill for OrageFightKiller; a Player hit
+	/// removes it at once, anything else after 0.3 seconds.
 	/// </summary>
 	void OnCollisionEnter(Collision collision)
 	{
 		if(collision.gameObject.tag == "Enemy")
 		{
+			OrageFightKiller.count ++ ;
 		}
 		else
 		{

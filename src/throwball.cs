@@ -13,7 +13,7 @@ public class throwball : MonoBehaviour {
 	{
 		// Releases the object held in abc of the sibling assetEnable, then sets EnableNextBall for
 		// other scripts to read.
-		GetComponent<assetEnable> ().abc.GetComponent<BallScript> ().Release ();
+		GetComponent<assetEnable> ().abc.GetComponent<orangescript> ().Release ();
 		EnableNextBall = true ;
 	}
 	// Update is called once per frame
