@@ -111,7 +111,7 @@ namespace UnityEngine
 		public float x, y, z, w;
 		const float Radians = (float)(Math.PI / 180);
 
-		public Quaternion (float x, float y, float z, float w)
+		internal Quaternion (float x, float y, float z, float w)
 		{
 			this.x = x;
 			this.y = y;
@@ -119,7 +119,7 @@ namespace UnityEngine
 			this.w = w;
 		}
 
-		public static Quaternion identity { get { return new Quaternion (0, 0, 0, 1); } }
+		internal static Quaternion identity { get { return new Quaternion (0, 0, 0, 1); } }
 
 		/// <summary>Turns z degrees about z, then x about x, then y about y, as the engine does.</summary>
 		public static Quaternion Euler (float x, float y, float z)

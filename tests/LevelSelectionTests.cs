@@ -93,6 +93,11 @@ public class LevelSelectionTests : SceneTest
 		show.ShowRewarded ();
 		Engine.Frame ();
 		Assert.Equal (50, PlayerPrefs.GetInt ("Coins"));
+		Vungle.completedView = false;
+		show.ShowRewarded ();
+		Engine.Frame ();
+		Assert.Equal (50, PlayerPrefs.GetInt ("Coins"));
+		Assert.False (InitializeVungle.rewardedAd);
 
 		Vungle.adAvailable = false;
 		Advertisement.result = ShowResult.Finished;

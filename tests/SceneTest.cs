@@ -24,7 +24,7 @@ public abstract class SceneTest
 		Environment.SetEnvironmentVariable ("WWW_SERVER", null);
 		Advertisement.ready = true;
 		Advertisement.result = ShowResult.Finished;
-		Vungle.adAvailable = true;
+		Vungle.adAvailable = Vungle.completedView = true;
 		OpenIAB.paysForTest = false;
 	}
 
