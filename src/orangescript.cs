@@ -54,11 +54,12 @@ public class orangescript : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// An Enemy hit leaves the ball alone and counts one kill for OrageFightKiller; a Player hit
-	/// removes it at once, anything else after 0.3 seconds.
+	/// Any hit ends the steering toward Target. An Enemy hit leaves the ball alone and counts one
+	/// kill for OrageFightKiller; a Player hit removes it at once, anything else after 0.3 seconds.
 	/// </summary>
 	void OnCollisionEnter(Collision collision)
 	{
+		positionMoving = false ;
 		if(collision.gameObject.tag == "Enemy")
 		{
 			OrageFightKiller.count ++ ;

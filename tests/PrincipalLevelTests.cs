@@ -157,10 +157,15 @@ public class PrincipalLevelTests : SceneTest
 
 		hand.TakeBall ();
 		Engine.Frame ();
+		balls [1].GetComponent<orangescript> ().Target = principal.transform;
 		thrower.Ball ();
+		Engine.Frame ();
 		OrageFightKiller.count = 0;
 		balls [1].SendMessage ("OnCollisionEnter", new Collision (principal));
 		Assert.Equal (1, OrageFightKiller.count);
+		Vector3 flight = balls [1].GetComponent<Rigidbody> ().velocity;
+		Engine.Run (0.5f);
+		Assert.True (balls [1].GetComponent<Rigidbody> ().velocity == flight);
 		balls [1].SendMessage ("OnCollisionEnter", new Collision (Make ("Wall")));
 		Assert.True (GameObject.FindWithTag ("C12").GetComponent<AudioSource> ().isPlaying);
 		Engine.Run (0.28f);
