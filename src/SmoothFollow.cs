@@ -18,9 +18,11 @@ public class SmoothFollow : MonoBehaviour {
 		
 		// Early out if we don't have a target
 		if (!target) {
-			// With no target, it adopts the Player-tagged object and skips positioning for this
-			// frame.
-			target = GameObject.FindWithTag("Player").transform;
+			// With no target, it adopts the Player-tagged object once one is active, and skips
+			// positioning for this frame.
+			GameObject player = GameObject.FindWithTag("Player");
+			if (player)
+				target = player.transform;
 			return;	
 				}
 		float wantedRotationAngle = target.eulerAngles.y;
