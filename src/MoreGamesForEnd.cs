@@ -204,6 +204,9 @@ public class MoreGamesForEnd : MonoBehaviour
 		Texture2D texture = new Texture2D(1, 1);
 		WWW www = new WWW(url);
 		yield return www;
+		// A failed download, or an empty address, leaves the icon as it was.
+		if (!string.IsNullOrEmpty(www.error))
+			yield break;
 		www.LoadImageIntoTexture(texture);
 		// Uses the full texture with its pivot centred.
 		Sprite image = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));

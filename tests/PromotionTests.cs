@@ -47,7 +47,7 @@ public class PromotionTests : SceneTest
 		GenericMoreGames generic = tile.AddComponent<GenericMoreGames> ();
 		generic.myNumber = 1;
 		Engine.Run (0.1f);
-		Assert.Equal (1, IconShown (generic));
+		Assert.Null (tile.GetComponent<Image> ().overrideSprite);
 		Assert.Equal ("https://config.example/moregames/icon5.png", PlayerPrefs.GetString ("Image2Url"));
 
 		tile.SetActive (false);
