@@ -178,6 +178,13 @@ public class GenericMoreGames : MonoBehaviour
 		www.LoadImageIntoTexture(texture);
 		// The sprite covers the whole texture with its pivot in the centre.
 		Sprite image = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		// The icon of an earlier enable is destroyed with its texture, which would otherwise stay in
+		// memory.
+		if (render.overrideSprite != null)
+		{
+			Destroy(render.overrideSprite.texture);
+			Destroy(render.overrideSprite);
+		}
 		render.overrideSprite = image;
 	}
 }

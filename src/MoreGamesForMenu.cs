@@ -224,7 +224,13 @@ public class MoreGamesForMenu : MonoBehaviour
 		www.LoadImageIntoTexture(texture);
 		Sprite image = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		// If ChangeIcon runs again before this finishes, whichever download ends last sets the
-		// icon.
+		// icon. The icon it replaces is destroyed with its texture, which would otherwise stay in
+		// memory.
+		if (render.overrideSprite != null)
+		{
+			Destroy(render.overrideSprite.texture);
+			Destroy(render.overrideSprite);
+		}
 		render.overrideSprite = image;
 	}
 
