@@ -54,8 +54,8 @@ public class orangescript : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Any hit ends the steering toward Target. An Enemy hit leaves the ball alone and counts one
-	/// kill for OrageFightKiller; a Player hit removes it at once, anything else after 0.3 seconds.
+	/// Any hit ends the steering toward Target. An Enemy hit counts one kill for OrageFightKiller;
+	/// a Player hit removes the ball at once, anything else, an Enemy too, after 0.3 seconds.
 	/// </summary>
 	void OnCollisionEnter(Collision collision)
 	{
@@ -63,6 +63,8 @@ public class orangescript : MonoBehaviour {
 		if(collision.gameObject.tag == "Enemy")
 		{
 			OrageFightKiller.count ++ ;
+			// The principal disables the ball's collider, so no later hit would remove it.
+			Invoke("DisAbleBall",0.3f);
 		}
 		else
 		{

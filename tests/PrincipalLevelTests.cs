@@ -147,7 +147,7 @@ public class PrincipalLevelTests : SceneTest
 	}
 
 	[Fact]
-	public void BallGoesAtOnceOnThePlayerLaterOnAnythingElseAndStaysOnAnEnemy ()
+	public void BallGoesAtOnceOnThePlayerAndLaterOnAnEnemyOrAnythingElse ()
 	{
 		thrower.Ball ();
 		balls [0].SendMessage ("OnCollisionEnter", new Collision (player));
@@ -164,14 +164,18 @@ public class PrincipalLevelTests : SceneTest
 		balls [1].SendMessage ("OnCollisionEnter", new Collision (principal));
 		Assert.Equal (1, OrageFightKiller.count);
 		Vector3 flight = balls [1].GetComponent<Rigidbody> ().velocity;
-		Engine.Run (0.5f);
-		Assert.True (balls [1].GetComponent<Rigidbody> ().velocity == flight);
-		balls [1].SendMessage ("OnCollisionEnter", new Collision (Make ("Wall")));
-		Assert.True (GameObject.FindWithTag ("C12").GetComponent<AudioSource> ().isPlaying);
 		Engine.Run (0.28f);
-		Assert.True (balls [1]);
+		Assert.True (balls [1].GetComponent<Rigidbody> ().velocity == flight);
 		Engine.Run (0.04f);
 		Assert.False (balls [1]);
+
+		hand.TakeBall ();
+		Engine.Frame ();
+		thrower.Ball ();
+		balls [2].SendMessage ("OnCollisionEnter", new Collision (Make ("Wall")));
+		Assert.True (GameObject.FindWithTag ("C12").GetComponent<AudioSource> ().isPlaying);
+		Engine.Run (0.32f);
+		Assert.False (balls [2]);
 	}
 
 	[Fact]
