@@ -218,9 +218,13 @@ public class MoreGamesForMenu : MonoBehaviour
 		Texture2D texture = new Texture2D(1, 1);
 		WWW www = new WWW(url);
 		yield return www;
-		// A failed download, or an empty address, leaves the icon as it was.
+		// A failed download, or an empty address, leaves the icon as it was and destroys the unused
+		// texture.
 		if (!string.IsNullOrEmpty(www.error))
+		{
+			Destroy(texture);
 			yield break;
+		}
 		www.LoadImageIntoTexture(texture);
 		Sprite image = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		// If ChangeIcon runs again before this finishes, whichever download ends last sets the
