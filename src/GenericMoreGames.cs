@@ -74,74 +74,60 @@ public class GenericMoreGames : MonoBehaviour
 	/// </summary>
 	private Dictionary<string, string> manipulateXMLString(string xmlFile)
 	{
-		List<string> list = new List<string>();
-		List<string> list2 = new List<string>();
+		List<string> keys = new List<string>();
+		List<string> values = new List<string>();
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		string text = string.Empty;
-		string text2 = string.Empty;
-		string[] array = xmlFile.Split(new string[]
+		string[] pieces = xmlFile.Split(new string[]
 			{
 				"<key>",
 				"<string>",
 				"<integer>"
 			}, StringSplitOptions.None);
-		foreach (string text3 in array)
+		foreach (string piece in pieces)
 		{
 			// A piece ending in "</key>" holds a key name; the same piece can also carry a value
 			// and is checked again below.
-			if (text3.Contains("</key>"))
+			if (piece.Contains("</key>"))
 			{
-				text = text3.Replace("</key>", string.Empty);
-				text = text.Trim();
-				list.Add(text);
+				keys.Add(piece.Replace("</key>", string.Empty).Trim());
 			}
-			if (text3.Contains("</string>"))
+			if (piece.Contains("</string>"))
 			{
 				// The last value before a closing dict is cut at its first closing tag, e.g.
 				// "abc</string></dict>" keeps "abc".
-				if (text3.Contains("</dict>"))
+				if (piece.Contains("</dict>"))
 				{
-					int num2 = text3.IndexOf("</");
-					string text4 = text3;
-					if (num2 > 0)
+					int end = piece.IndexOf("</");
+					if (end > 0)
 					{
-						text4 = text4.Substring(0, num2);
-						text4 = text4.Trim();
-						list2.Add(text4);
+						values.Add(piece.Substring(0, end).Trim());
 					}
 				}
 				else
 				{
-					text2 = text3.Replace("</string>", string.Empty);
-					text2 = text2.Trim();
-					list2.Add(text2);
+					values.Add(piece.Replace("</string>", string.Empty).Trim());
 				}
 			}
-			else if (text3.Contains("</integer>"))
+			else if (piece.Contains("</integer>"))
 			{
-				if (text3.Contains("</dict>"))
+				if (piece.Contains("</dict>"))
 				{
-					int num3 = text3.IndexOf("</");
-					string text5 = text3;
-					if (num3 > 0)
+					int end = piece.IndexOf("</");
+					if (end > 0)
 					{
-						text5 = text5.Substring(0, num3);
-						text5 = text5.Trim();
-						list2.Add(text5);
+						values.Add(piece.Substring(0, end).Trim());
 					}
 				}
 				else
 				{
-					text2 = text3.Replace("</integer>", string.Empty);
-					text2 = text2.Trim();
-					list2.Add(text2);
+					values.Add(piece.Replace("</integer>", string.Empty).Trim());
 				}
 			}
 		}
 		// Keys and values must appear in equal numbers, and each key only once, or Add throws.
-		for (int num4 = 0; num4 < list.Count; num4++)
+		for (int i = 0; i < keys.Count; i++)
 		{
-			dictionary.Add(list[num4], list2[num4]);
+			dictionary.Add(keys[i], values[i]);
 		}
 		return dictionary;
 	}

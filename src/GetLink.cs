@@ -65,58 +65,44 @@ public class GetLink : MonoBehaviour
 	/// </summary>
 	private Dictionary<string, string> manipulateXMLString (string xmlFile)
 	{
-		List<string> list = new List<string> ();
-		List<string> list2 = new List<string> ();
+		List<string> keys = new List<string> ();
+		List<string> values = new List<string> ();
 		Dictionary<string, string> dictionary = new Dictionary<string, string> ();
-		string text = string.Empty;
-		string text2 = string.Empty;
-		string[] array = xmlFile.Split (new string[] {
+		string[] pieces = xmlFile.Split (new string[] {
 			"<key>",
 			"<string>",
 			"<integer>"
 		}, StringSplitOptions.None);
-		foreach (string text3 in array) {
+		foreach (string piece in pieces) {
 			// Key pieces are checked separately from value pieces, since one piece can contain
 			// both.
-			if (text3.Contains ("</key>")) {
-				text = text3.Replace ("</key>", string.Empty);
-				text = text.Trim ();
-				list.Add (text);
+			if (piece.Contains ("</key>")) {
+				keys.Add (piece.Replace ("</key>", string.Empty).Trim ());
 			}
-			if (text3.Contains ("</string>")) {
+			if (piece.Contains ("</string>")) {
 				// The closing value of a dict keeps only the text before its first closing tag.
-				if (text3.Contains ("</dict>")) {
-					int num2 = text3.IndexOf ("</");
-					string text4 = text3;
-					if (num2 > 0) {
-						text4 = text4.Substring (0, num2);
-						text4 = text4.Trim ();
-						list2.Add (text4);
+				if (piece.Contains ("</dict>")) {
+					int end = piece.IndexOf ("</");
+					if (end > 0) {
+						values.Add (piece.Substring (0, end).Trim ());
 					}
 				} else {
-					text2 = text3.Replace ("</string>", string.Empty);
-					text2 = text2.Trim ();
-					list2.Add (text2);
+					values.Add (piece.Replace ("</string>", string.Empty).Trim ());
 				}
-			} else if (text3.Contains ("</integer>")) {
-				if (text3.Contains ("</dict>")) {
-					int num3 = text3.IndexOf ("</");
-					string text5 = text3;
-					if (num3 > 0) {
-						text5 = text5.Substring (0, num3);
-						text5 = text5.Trim ();
-						list2.Add (text5);
+			} else if (piece.Contains ("</integer>")) {
+				if (piece.Contains ("</dict>")) {
+					int end = piece.IndexOf ("</");
+					if (end > 0) {
+						values.Add (piece.Substring (0, end).Trim ());
 					}
 				} else {
-					text2 = text3.Replace ("</integer>", string.Empty);
-					text2 = text2.Trim ();
-					list2.Add (text2);
+					values.Add (piece.Replace ("</integer>", string.Empty).Trim ());
 				}
 			}
 		}
 		// A key without a matching value throws out of range; a repeated key throws on Add.
-		for (int num4 = 0; num4 < list.Count; num4++) {
-			dictionary.Add (list [num4], list2 [num4]);
+		for (int i = 0; i < keys.Count; i++) {
+			dictionary.Add (keys [i], values [i]);
 		}
 		return dictionary;
 	}
