@@ -8,7 +8,7 @@ public class ReverseNormals : MonoBehaviour
 {
 	private void Start ()
 	{
-		MeshFilter meshFilter = base.GetComponent (typeof(MeshFilter)) as MeshFilter;
+		MeshFilter meshFilter = base.GetComponent<MeshFilter> ();
 		if (meshFilter != null) {
 			Mesh mesh = meshFilter.mesh;
 			Vector3[] normals = mesh.normals;
@@ -22,9 +22,9 @@ public class ReverseNormals : MonoBehaviour
 				for (int k = 0; k < triangles.Length; k += 3) {
 					// Swapping two indices of each triangle reverses its winding, which flips the
 					// side culling treats as the front.
-					int num = triangles [k];
+					int first = triangles [k];
 					triangles [k] = triangles [k + 1];
-					triangles [k + 1] = num;
+					triangles [k + 1] = first;
 				}
 				mesh.SetTriangles (triangles, j);
 			}
