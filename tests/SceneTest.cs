@@ -11,7 +11,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from a clean engine, composes the few objects that its job needs as a scene
+/// Each test starts from a clean engine, composes the few objects that it needs as a scene
 /// would, and plays the engine's part.
 /// </summary>
 public abstract class SceneTest
